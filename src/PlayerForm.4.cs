@@ -657,6 +657,83 @@ namespace CreationMaster09
 			// eyes is silently ignored.
 			m_GenericAppearanceSema = true;
 		}
+
+        private void radioButtonLatin_CheckedChanged(object sender, EventArgs e)
+        {
+            CheckHeadModelSet(radioButtonLatin, comboLatinModels, GenericHead.c_LatinModels);
+        }
+
+        private void radioButtonAfrican_CheckedChanged(object sender, EventArgs e)
+        {
+            CheckHeadModelSet(radioButtonAfrican, comboAfricanModels, GenericHead.c_AfricanModels);
+        }
+
+        // Does for a head model set what radioButtonAsiatic_CheckedChanged does for its own: the
+        // set's combo shows while its button is checked, and then its model is the head type.
+        private void CheckHeadModelSet(RadioButton radio, ComboBox combo, int[] models)
+        {
+            if (combo.SelectedIndex < 0)
+            {
+                combo.SelectedIndex = 0;
+            }
+            combo.Visible = radio.Checked;
+            if (radio.Checked)
+            {
+                radio.BackColor = Color.LightSkyBlue;
+                if (m_CurrentPlayer.m_headtypecode != models[combo.SelectedIndex])
+                {
+                    m_CurrentPlayer.m_headtypecode = models[combo.SelectedIndex];
+                    if (m_GenericAppearanceSema && checkShow3D.Checked && !m_CurrentPlayer.HasSpecificHeadModel)
+                    {
+                        ShowHead3D();
+                    }
+                }
+            }
+            else
+            {
+                radio.BackColor = Color.Transparent;
+            }
+        }
+
+        // A head model combo goes through its set's handler, which applies the chosen model only
+        // while the set's button is checked.
+        private void comboHeadModels_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (sender == comboCaucasicModels)
+            {
+                radioButtonCaucasic_CheckedChanged(sender, e);
+            }
+            else if (sender == comboLatinModels)
+            {
+                radioButtonLatin_CheckedChanged(sender, e);
+            }
+            else if (sender == comboAfricanModels)
+            {
+                radioButtonAfrican_CheckedChanged(sender, e);
+            }
+            else
+            {
+                radioButtonAsiatic_CheckedChanged(sender, e);
+            }
+        }
+
+        // The checked far-hair button stores its id, the button's index in m_FarHairButtons.
+        private void radioFarHair_CheckedChanged(object sender, EventArgs e)
+        {
+            if (m_GenericAppearanceSema && ((RadioButton)sender).Checked)
+            {
+                m_CurrentPlayer.m_lowmedhairtypeid = Array.IndexOf(m_FarHairButtons, sender);
+            }
+        }
+
+        // The generic eye colour combo stores the choice and keeps this one on the same entry.
+        private void comboEyesColorSpecific_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (comboEyesColorSpecific.SelectedIndex >= 0)
+            {
+                comboEyescolor.SelectedIndex = comboEyesColorSpecific.SelectedIndex;
+            }
+        }
 		
 		#endregion
 		

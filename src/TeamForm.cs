@@ -19,6 +19,59 @@ namespace CreationMaster09
     public partial class TeamForm : Form
     {
         #region Team form initialization
+        public TeamForm()
+        {
+            InitializeComponent();
+
+            // The pick-up list callbacks.
+            pickUpControl.SelectObject = new PickUpControl.PickUpCallback(SelectTeam);
+            pickUpControl.CreateObject = new PickUpControl.PickUpCallback(CreateTeam);
+            pickUpControl.DeleteObject = new PickUpControl.PickUpCallback(DeleteTeam);
+            pickUpControl.CloneObject = new PickUpControl.PickUpCallback(CloneTeam);
+            pickUpControl.RefreshObject = new PickUpControl.PickUpCallback(RefreshTeam);
+            pickUpAvailablePlayers.FilterChanged = new PickUpControl.PickUpCallback(AvailablePlayersFilterChanged);
+
+            SetViewer(viewer2DGuiLogo, ImportFshGuiLogo, ImportImageGuiLogo, ExportFshGuiLogo, DeleteGuiLogo);
+            SetViewer(viewer2DGuiBanner, ImportFshGuiBanner, ImportImageGuiBanner, ExportFshGuiBanner, DeleteGuiBanner);
+            SetViewer(viewer2DGameLogo, ImportFshGameLogo, ImportImageGameLogo, ExportFshGameLogo, DeleteGameLogo);
+            SetViewer(viewer2DJerseyNumbers, ImportFshJerseyNumbers, ImportImageJerseyNumbers, ExportFshJerseyNumbers, null);
+            SetViewer(viewer2DShortsNumbers, ImportFshShortsNumbers, ImportImageShortsNumbers, ExportFshShortsNumbers, null);
+            SetViewer(viewer2DKitTexture, ImportFshKitTexture, ImportImageKitTexture, ExportFshKitTexture, DeleteKitTexture);
+            SetViewer(viewer2DMiniKit, ImportFshMiniKit, ImportImageMiniKit, ExportFshMiniKit, DeleteMiniKit);
+            // Flags and adboards take images only, stored by their save buttons.
+            foreach (Viewer2D viewer in m_FlagViewers)
+            {
+                SetViewer(viewer, null, ImportImageFlag, null, null);
+            }
+            SetViewer(viewer2DAdboard, null, ImportImageAdboard, null, null);
+
+            numericStarsDomesticPrestige.ValueChanged = new LabeledTrack.ValueChangedCallback(DomesticPrestigeChanged);
+            numericStarsInternationalPrestige.ValueChanged = new LabeledTrack.ValueChangedCallback(InternationalPrestigeChanged);
+            labeledTrackOverall.ValueChanged = new LabeledTrack.ValueChangedCallback(OverallChanged);
+            labeledTrackChemistry.ValueChanged = new LabeledTrack.ValueChangedCallback(ChemistryChanged);
+        }
+
+        // Hands the handlers to the viewer and shows its buttons; the buttons of a missing
+        // handler are hidden.
+        private static void SetViewer(Viewer2D viewer, Viewer2D.FshImportHandler fshImport, Viewer2D.ImageImportHandler imageImport,
+            Viewer2D.FshExportHandler fshExport, Viewer2D.ImageDeleteHandler delete)
+        {
+            viewer.FshImport = fshImport;
+            viewer.ImageImport = imageImport;
+            viewer.FshExport = fshExport;
+            viewer.ImageDelete = delete;
+            viewer.ButtonStripVisible = true;
+            viewer.buttonImportFsh.Visible = fshImport != null;
+            viewer.buttonExportFsh.Visible = fshExport != null;
+            viewer.buttonRemove.Visible = delete != null;
+        }
+
+        private void TeamForm_Load(object sender, EventArgs e)
+        {
+            m_IsLoaded = true;
+            Preset();
+        }
+
         public void Preset()
         {
             m_NewIdCreator.IdList = FifaEnvironment.Teams;
@@ -273,6 +326,45 @@ namespace CreationMaster09
             return null;
         }
 
+        public void InitListViewTeamPlayers(Roster roster)
+        {
+            listViewTeamPlayers.BeginUpdate();
+            listViewTeamPlayers.Items.Clear();
+            foreach (TeamPlayer teamPlayer in roster)
+            {
+                // The position is a role id, or the substitute or reserve role.
+                ListViewItem item = new ListViewItem(teamPlayer.m_jerseynumber.ToString());
+                item.SubItems.Add(teamPlayer.ToString());
+                item.SubItems.Add(Convert.ToString(FifaEnvironment.Roles.SearchId(teamPlayer.m_position)));
+                item.SubItems.Add(teamPlayer.m_Player.m_overallrating.ToString());
+                item.Tag = teamPlayer.m_Player;
+                listViewTeamPlayers.Items.Add(item);
+            }
+            listViewTeamPlayers.EndUpdate();
+        }
+
+        public void InitListViewPlayersAvailable(IdObject filter, bool young)
+        {
+            // Young players are those 21 or younger in the year of the game's season.
+            const int c_SeasonYear = 2009;
+            const int c_YoungAge = 21;
+
+            listViewPlayersAvailable.BeginUpdate();
+            listViewPlayersAvailable.Items.Clear();
+            foreach (Player player in FifaEnvironment.Players.Filter(filter))
+            {
+                if (young && c_SeasonYear - player.m_birthdate.Year > c_YoungAge) continue;
+
+                ListViewItem item = new ListViewItem(player.ToString());
+                item.SubItems.Add(player.Id.ToString());
+                item.SubItems.Add(Convert.ToString(FifaEnvironment.Roles.SearchId(player.m_preferredposition1)));
+                item.SubItems.Add(player.m_overallrating.ToString());
+                item.Tag = player;
+                listViewPlayersAvailable.Items.Add(item);
+            }
+            listViewPlayersAvailable.EndUpdate();
+        }
+
         #endregion
 
         #region Picture routines
@@ -306,16 +398,18 @@ namespace CreationMaster09
 
         bool ImportFshGuiBanner(object sender, Fsh fsh)
         {
-            // The preview uses the picture held by viewer2DGuiBanner at call time, so it can lag
-            // behind the banner being imported.
-            previewerLeagueBanner.Show(viewer2DGuiBanner.Picture, 0, 20, 257, 34);
-            return m_CurrentTeam.SetGuiBanner(fsh);
+            // viewer2DGuiBanner takes the new picture only after this returns, so the preview is
+            // made from the imported banner itself, once it is stored.
+            if (!m_CurrentTeam.SetGuiBanner(fsh)) return false;
+            previewerLeagueBanner.Show(fsh.Bitmap, 0, 20, 257, 34);
+            return true;
         }
 
         bool ImportImageGuiBanner(object sender, Bitmap bitmap)
         {
-            previewerLeagueBanner.Show(viewer2DGuiBanner.Picture, 0, 20, 257, 34);
-            return m_CurrentTeam.SetGuiBanner(bitmap);
+            if (!m_CurrentTeam.SetGuiBanner(bitmap)) return false;
+            previewerLeagueBanner.Show(bitmap, 0, 20, 257, 34);
+            return true;
         }
 
         bool ExportFshGuiBanner(object sender)
@@ -448,6 +542,43 @@ namespace CreationMaster09
             return true;
         }
 
+        public void RefreshBall(Ball ball)
+        {
+            viewer2DBall.Picture = Team.GetBallPicture(ball.Id);
+        }
+
+        // Shows the stored pictures, so there is nothing to save until an import.
+        public void GetAndShowAdboards()
+        {
+            viewer2DAdboard.Picture = Team.GetAdboard(m_CurrentTeam.m_adboardid);
+            buttonSaveAdboards.Enabled = false;
+        }
+
+        public void GetAndShowFlags()
+        {
+            for (int i = 0; i < m_FlagViewers.Length; i++)
+            {
+                m_FlagViewers[i].Picture = m_CurrentTeam.GetFlag(i);
+            }
+            buttonSaveFlags.Enabled = false;
+        }
+
+        // The adboard picture belongs to the adboard id, which other teams may share.
+        private void buttonSaveAdboards_Click(object sender, EventArgs e)
+        {
+            Team.SetAdboard(m_CurrentTeam.m_adboardid, (Bitmap)viewer2DAdboard.Picture);
+            buttonSaveAdboards.Enabled = false;
+        }
+
+        private void buttonSaveFlags_Click(object sender, EventArgs e)
+        {
+            for (int i = 0; i < m_FlagViewers.Length; i++)
+            {
+                m_CurrentTeam.SetFlag(i, (Bitmap)m_FlagViewers[i].Picture);
+            }
+            buttonSaveFlags.Enabled = false;
+        }
+
         // Kit
         bool ImportFshKitTexture(object sender, Fsh fsh)
         {
@@ -568,6 +699,8 @@ namespace CreationMaster09
                     m_CurrentKit = new Kit(team.Id,0);
                     team.m_KitList.InsertId(m_CurrentKit);
                     FifaEnvironment.Kits.InsertId(m_CurrentKit);
+                    // The kit page reads the kits from this list, so it must be the team's.
+                    m_CurrentKitList = team.m_KitList;
                     radioHomeKit.Checked = true;
                 }
 
@@ -775,6 +908,41 @@ namespace CreationMaster09
             m_ChangeAvailablePlayerFlag = true;
 
             InitListViewTeamPlayers(m_CurrentTeam.m_Roster);
+        }
+
+        public void LoadFormationPage()
+        {
+            Formation formation = m_CurrentTeam.m_Formation;
+            textFormationName.Text = Convert.ToString(formation);
+            listViewFormationRoles.Items.Clear();
+            if (formation == null) return;
+
+            for (int i = 0; i < formation.PlayingRoles.Length; i++)
+            {
+                ListViewItem item = new ListViewItem((i + 1).ToString());
+                item.SubItems.Add(Convert.ToString(formation.PlayingRoles[i]));
+                listViewFormationRoles.Items.Add(item);
+            }
+        }
+
+        private void tabEditTeam_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (m_CurrentTeam != null) UpdateCurrentPage();
+        }
+
+        // The checked button's Tag is its kit type. LoadTeam sets the buttons with the flag off.
+        private void radioKit_CheckedChanged(object sender, EventArgs e)
+        {
+            RadioButton radio = (RadioButton)sender;
+            if (!m_ChangeKitFlag || !radio.Checked) return;
+
+            m_CurrentKit = m_CurrentKitList.GetKit(m_CurrentTeam.Id, (int)radio.Tag);
+            LoadKitPage();
+        }
+
+        private void check3D_CheckedChanged(object sender, EventArgs e)
+        {
+            ShowKit3D();
         }
 
         public void LoadKitPage()
