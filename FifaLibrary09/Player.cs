@@ -196,10 +196,6 @@ namespace FifaLibrary09
                 }
             }
             m_overallrating = GetAverageRoleAttribute();
-            if (m_potential < m_overallrating)
-            {
-                m_potential = m_overallrating;
-            }
         }
         #endregion
 

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CreationMaster09;
+using FifaControls09;
 using FifaLibrary09;
 using Xunit;
 
@@ -23,6 +26,35 @@ namespace CreationMaster09.Tests
         {
             Shown.Add(id);
             return Answers.Count > 0 ? Answers.Dequeue() : DialogResult.Yes;
+        }
+    }
+
+    // A page of a main window opened on a copy of the game.
+    public abstract class PageTests<TPage> : IDisposable where TPage : Control
+    {
+        protected readonly MainForm m_Main = TestGame.OpenMain();
+
+        protected abstract TPage Page { get; }
+
+        protected PickUpControl Pick
+        {
+            get { return F<PickUpControl>("pickUpControl"); }
+        }
+
+        public void Dispose()
+        {
+            m_Main.Dispose();
+        }
+
+        protected T F<T>(string name)
+        {
+            return TestGame.Field<T>(Page, name);
+        }
+
+        protected void ShowTab(string page)
+        {
+            TabPage tab = F<TabPage>(page);
+            ((TabControl)tab.Parent).SelectedTab = tab;
         }
     }
 
@@ -60,11 +92,81 @@ namespace CreationMaster09.Tests
             return main;
         }
 
+        // Answers the next modal dialog of type T from the idle loop, so that no test waits on it.
+        public static void AnswerDialog<T>(Action<T> answer) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal);
+                if (dialog != null)
+                {
+                    Application.Idle -= idle;
+                    answer(dialog);
+                }
+            };
+            Application.Idle += idle;
+        }
+
+        // Confirms the next New ID dialog.
+        public static void AnswerNewId(int id, string name = "")
+        {
+            AnswerDialog<NewIdCreator>(d =>
+            {
+                Field<NumericUpDown>(d, "numericId").Value = id;
+                Field<TextBox>(d, "textName").Text = name;
+                Call(d, "buttonOK_Click", null, EventArgs.Empty);
+            });
+        }
+
+        // Calls the control's On... method.
+        public static void Raise(Control control, string onEvent)
+        {
+            Call(control, onEvent, EventArgs.Empty);
+        }
+
+        public static Bitmap Picture(int width, int height, Color color)
+        {
+            Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(color);
+            }
+            return bitmap;
+        }
+
+        public static string TempFile(string extension)
+        {
+            return Path.Combine(Path.GetTempPath(), "cm09-" + Guid.NewGuid().ToString("N") + extension);
+        }
+
+        public static string PngFile(int width, int height, Color color)
+        {
+            string file = TempFile(".png");
+            using (Stream stream = File.Create(file))
+            {
+                Picture(width, height, color).Save(stream, ImageFormat.Png);
+            }
+            return file;
+        }
+
+        public static string FshFile(int width, int height, Color color)
+        {
+            string file = TempFile(".fsh");
+            new Fsh(Picture(width, height, color)).Save(file);
+            return file;
+        }
+
+        public static void AssertColor(Color color, Image image)
+        {
+            Assert.Equal(color.ToArgb(), ((Bitmap)image).GetPixel(2, 2).ToArgb());
+        }
+
         public static T Field<T>(object owner, string name)
         {
             for (Type type = owner.GetType(); type != null; type = type.BaseType)
             {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
                 if (field != null)
                 {
                     return (T)field.GetValue(owner);
