@@ -56,6 +56,8 @@ namespace FifaControls09
             m_ToolStrip = new ToolStrip();
             m_ToolStrip.Dock = DockStyle.Bottom;
             m_ToolStrip.GripStyle = ToolStripGripStyle.Hidden;
+            // The buttons wrap onto more rows where the viewer is narrower than the strip.
+            m_ToolStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
             m_ToolStrip.Visible = false;
             buttonImportFsh = NewButton("FSH in", "Import a FSH file", new EventHandler(buttonImportFsh_Click));
             buttonExportFsh = NewButton("FSH out", "Export the FSH file", new EventHandler(buttonExportFsh_Click));
