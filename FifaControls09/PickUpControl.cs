@@ -70,11 +70,12 @@ namespace FifaControls09
             ResumeLayout();
         }
 
-        // The object combo fills the room left of the buttons, which keep to the right edge.
+        // The object combo fills the room left of the buttons, which keep to the right edge, or
+        // the whole row where they are hidden.
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
-            combo.Width = buttonCreate.Left - combo.Left - 5;
+            combo.Width = (buttonCreate.Visible ? buttonCreate.Left : Width) - combo.Left - 5;
         }
 
         private ComboBox NewCombo(int x, int y, int width)

@@ -106,7 +106,8 @@ namespace FifaControls09
         #endregion
 
         #region Import, export and remove
-        // Reads the file, hands it to the handler and shows it when the handler takes it.
+        // Reads the file, hands it to the handler and shows it when the handler takes it; a
+        // viewer with no image handler just shows the image.
         public bool ImportFshFile(string fileName)
         {
             Fsh fsh = new Fsh(fileName);
@@ -122,7 +123,7 @@ namespace FifaControls09
             {
                 bitmap = new Bitmap(image);
             }
-            return ShowIf(ImageImport != null && ImageImport(this, bitmap), bitmap);
+            return ShowIf(ImageImport == null || ImageImport(this, bitmap), bitmap);
         }
 
         public bool ImportTgaFile(string fileName)
@@ -131,10 +132,11 @@ namespace FifaControls09
             return ShowIf(TgaImport != null && TgaImport(this, tga), tga.Bitmap);
         }
 
-        // Asks the handler to delete the picture and clears it when that is done.
+        // Asks the handler to delete the picture and clears it when that is done; a viewer with
+        // no delete handler just clears it.
         public bool Remove()
         {
-            return ShowIf(ImageDelete != null && ImageDelete(this), null);
+            return ShowIf(ImageDelete == null || ImageDelete(this), null);
         }
 
         private bool ShowIf(bool done, Image picture)

@@ -268,13 +268,12 @@ namespace FifaLibrary09
         {
             Bitmap bitmap = FifaUtil.Blank(c_TextureSize, c_TextureSize);
             using (Graphics g = Graphics.FromImage(bitmap))
-            using (Brush hair = new SolidBrush(Pick(GenericHead.c_HairColorPalette, m_haircolorcode)))
             using (Brush beard = new SolidBrush(Pick(GenericHead.c_FacialHairColorPalette, m_facialhaircolorcode)))
             {
                 g.Clear(SkinColor());
-                // Sideburns run down both sides, longer with a higher code.
-                g.FillRectangle(hair, 0, 8, 6, 8 * m_sideburnscode);
-                g.FillRectangle(hair, c_TextureSize - 6, 8, 6, 8 * m_sideburnscode);
+                // Sideburns run down both sides in the facial hair colour, longer with a higher code.
+                g.FillRectangle(beard, 0, 8, 6, 8 * m_sideburnscode);
+                g.FillRectangle(beard, c_TextureSize - 6, 8, 6, 8 * m_sideburnscode);
                 // Any facial hair has a moustache; higher codes add a growing beard.
                 if (m_facialhairtypecode > 0)
                 {
@@ -335,37 +334,25 @@ namespace FifaLibrary09
             return bitmap;
         }
 
-        // The generic portrait: head, hair of the hair style set, eyes and facial hair.
+        // The generic portrait: head, hair and facial hair in the hair colour. The form rebuilds
+        // it only when the facial hair or the hair colour changes, so it follows those alone.
         private Bitmap DrawPortrait()
         {
-            GenericHead.EHairModelSet set = GenericHead.GetHairModelSet(m_hairtypecode);
             Bitmap bitmap = FifaUtil.Blank(c_PhotoSize, c_PhotoSize);
             using (Graphics g = Graphics.FromImage(bitmap))
-            using (Brush skin = new SolidBrush(SkinColor()))
+            using (Brush skin = new SolidBrush(GenericHead.c_SkinTonePalette[0]))
             using (Brush hair = new SolidBrush(Pick(GenericHead.c_HairColorPalette, m_haircolorcode)))
-            using (Brush beard = new SolidBrush(Pick(GenericHead.c_FacialHairColorPalette, m_facialhaircolorcode)))
-            using (Brush eyes = new SolidBrush(Pick(GenericHead.c_EyeColorPalette, m_eyecolorid - 1)))
             {
                 g.SmoothingMode = SmoothingMode.AntiAlias;
-                // Long, medium and afro hair also shows behind the head.
-                if (set == GenericHead.EHairModelSet.Long || set == GenericHead.EHairModelSet.Medium || set == GenericHead.EHairModelSet.Afro)
-                {
-                    g.FillEllipse(hair, 24, 10, 80, set == GenericHead.EHairModelSet.Long ? 110 : 84);
-                }
                 g.FillRectangle(skin, 52, 100, 24, 28);
                 g.FillEllipse(skin, 34, 20, 60, 80);
-                // The hair on top is higher for the longer styles (a thin cap when shaven).
-                g.FillPie(hair, 32, 14 - 2 * (int)set, 64, 40 + 4 * (int)set, 180, 180);
-                if (set == GenericHead.EHairModelSet.Headband)
-                {
-                    g.FillRectangle(Brushes.White, 34, 34, 60, 5);
-                }
-                g.FillEllipse(eyes, 48, 52, 8, 6);
-                g.FillEllipse(eyes, 72, 52, 8, 6);
+                g.FillPie(hair, 32, 14, 64, 40, 180, 180);
+                g.FillEllipse(Brushes.Black, 48, 52, 8, 6);
+                g.FillEllipse(Brushes.Black, 72, 52, 8, 6);
                 if (m_facialhairtypecode > 0)
                 {
-                    g.FillRectangle(beard, 52, 78, 24, 4);
-                    g.FillPie(beard, 38, 40 + 2 * (m_facialhairtypecode - 1), 52, 58, 0, 180);
+                    g.FillRectangle(hair, 52, 78, 24, 4);
+                    g.FillPie(hair, 38, 40 + 2 * (m_facialhairtypecode - 1), 52, 58, 0, 180);
                 }
             }
             return bitmap;

@@ -74,6 +74,11 @@ namespace CreationMaster09
 
             pickUpCountries.ObjectList = FifaEnvironment.Countries;
             pickUpShoes.ObjectList = FifaEnvironment.ShoesList;
+            // Countries and shoes are only listed here for JumpTo: nothing edits those lists.
+            foreach (PickUpControl pickUp in new PickUpControl[] { pickUpCountries, pickUpShoes })
+            {
+                pickUp.buttonCreate.Visible = pickUp.buttonDelete.Visible = pickUp.buttonClone.Visible = pickUp.buttonRefresh.Visible = false;
+            }
             // The embedded forms are shown so that their Load runs and fills their lists.
             playerForm.Show();
             teamForm.Show();

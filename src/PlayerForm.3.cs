@@ -202,13 +202,13 @@ namespace CreationMaster09
                     m_OverallSema = true;
                     return;
                 }
-                // Each group average moves by the same delta as the role average, capped at 99.
+                // Each group average moves by the same delta as the role average, kept within 1..99.
                 // Example: raising the role average from 70 to 75 gives +5, so a group at 96
-                // becomes 99, not 101. Each assignment fires that group's handler, which in turn
-                // shifts its ratings.
+                // becomes 99, not 101; lowering it by 5 puts a group at 3 on 1. Each assignment
+                // fires that group's handler, which in turn shifts its ratings.
                 if (numericGoalkeeperSkills.Value + dif < 100)
                 {
-                    numericGoalkeeperSkills.Value += dif;
+                    numericGoalkeeperSkills.Value = Math.Max(numericGoalkeeperSkills.Value + dif, 1);
                 }
                 else
                 {
@@ -217,7 +217,7 @@ namespace CreationMaster09
 
                 if (numericDefensiveSkills.Value + dif < 100)
                 {
-                    numericDefensiveSkills.Value += dif;
+                    numericDefensiveSkills.Value = Math.Max(numericDefensiveSkills.Value + dif, 1);
                 }
                 else
                 {
@@ -226,7 +226,7 @@ namespace CreationMaster09
 
                 if (numericMidfielderSkills.Value + dif < 100)
                 {
-                    numericMidfielderSkills.Value += dif;
+                    numericMidfielderSkills.Value = Math.Max(numericMidfielderSkills.Value + dif, 1);
                 }
                 else
                 {
@@ -235,7 +235,7 @@ namespace CreationMaster09
 
                 if (numericAttackingSkills.Value + dif < 100)
                 {
-                    numericAttackingSkills.Value += dif;
+                    numericAttackingSkills.Value = Math.Max(numericAttackingSkills.Value + dif, 1);
                 }
                 else
                 {
@@ -244,7 +244,7 @@ namespace CreationMaster09
 
                 if (numericPhysicalSkills.Value + dif < 100)
                 {
-                    numericPhysicalSkills.Value += dif;
+                    numericPhysicalSkills.Value = Math.Max(numericPhysicalSkills.Value + dif, 1);
                 }
                 else
                 {

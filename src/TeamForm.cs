@@ -75,7 +75,7 @@ namespace CreationMaster09
         public void Preset()
         {
             m_NewIdCreator.IdList = FifaEnvironment.Teams;
-            m_NewIdCreator.CmsFileName = FifaEnvironment.LaunchDir + "\\Cms\\Cms_Teams.xml";
+            m_NewIdCreator.CmsFileName = FifaEnvironment.LaunchDir + "\\CMS\\Cms_Teams.xml";
 
             pickUpControl.FilterValues = new IdArrayList[] 
 	        {
@@ -421,7 +421,9 @@ namespace CreationMaster09
 
         bool DeleteGuiBanner(object sender)
         {
-            return m_CurrentTeam.DeleteGuiBanner();
+            if (!m_CurrentTeam.DeleteGuiBanner()) return false;
+            previewerLeagueBanner.Show(null, 0, 20, 257, 34);
+            return true;
         }
 
         // Game Logo
@@ -591,6 +593,9 @@ namespace CreationMaster09
             bool result = m_CurrentKit.SetKitTexture(bitmap);
             if (result)
             {
+                // The viewer takes the imported picture only after this returns, so the 3D
+                // texture is made from the imported picture itself.
+                viewer2DKitTexture.Picture = bitmap;
                 ShowKit3D();
             }
             Cursor.Current = Cursors.Default;
@@ -954,6 +959,7 @@ namespace CreationMaster09
             {
             	viewer2DKitTexture.Picture = null;
                 viewer2DMiniKit.Picture = null;
+                viewer2DJerseyNumbers.Picture = viewer2DShortsNumbers.Picture = null;
                 viewer3D.ShowEmpty();
                 return;
             }
@@ -990,6 +996,8 @@ namespace CreationMaster09
             Cursor.Current = Cursors.WaitCursor;
             viewer2DKitTexture.Picture = (Image)m_CurrentKit.GetKitTexture();
             viewer2DMiniKit.Picture = (Image)m_CurrentKit.GetMiniKit();
+            viewer2DJerseyNumbers.Picture = JerseyFont.GetJerseyFont(kit.m_jerseynumbercolorid);
+            viewer2DShortsNumbers.Picture = ShortsFont.GetShortsFont(kit.m_shortsnumbercolorid);
 
             ShowKit3D();
             Cursor.Current = Cursors.Default;
@@ -1014,12 +1022,12 @@ namespace CreationMaster09
                 Bitmap shadow = Kit.GetShadowedTexture((Bitmap)viewer2DKitTexture.Picture);
                 // The 3D viewer reads the texture from texture.png in the temp folder, so the file
                 // is rewritten every time the kit is shown.
-                shadow.Save(FifaEnvironment.TempFolder + @"\texture.png", ImageFormat.Png);
+                shadow.Save(Path.Combine(FifaEnvironment.TempFolder, "texture.png"), ImageFormat.Png);
                 shadow.Dispose();
             }
             else
             {
-                viewer2DKitTexture.Picture.Save(FifaEnvironment.TempFolder + @"\texture.png",ImageFormat.Png);
+                viewer2DKitTexture.Picture.Save(Path.Combine(FifaEnvironment.TempFolder, "texture.png"),ImageFormat.Png);
             }
 
             // The mesh file name comes from the collar geometry and the long-sleeve option. For

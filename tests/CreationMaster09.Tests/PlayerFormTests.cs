@@ -219,6 +219,11 @@ namespace CreationMaster09.Tests
             NumericUpDown overall = F<NumericUpDown>("numericRandomize");
             overall.Value = Current.GetAverageRoleAttribute() + 3;
             Assert.Equal(before.Select(v => Math.Min(99, v + 3)), groups.Select(g => F<NumericUpDown>(g).Value));
+            // Lowered, each group stops at 1.
+            before = groups.Select(g => F<NumericUpDown>(g).Value).ToArray();
+            int dif = 1 - Current.GetAverageRoleAttribute();
+            overall.Value = 1;
+            Assert.Equal(before.Select(v => Math.Max(1, v + dif)), groups.Select(g => F<NumericUpDown>(g).Value));
 
             F<TrackBar>("trackStamina").Value = 90;
             Assert.Equal(Current.ComputeMeanAttributes(PlayerFunctions.Physical), F<NumericUpDown>("numericPhysicalSkills").Value);

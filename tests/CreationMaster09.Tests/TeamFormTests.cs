@@ -62,6 +62,7 @@ namespace CreationMaster09.Tests
         public void T2_NewTeamGetsNameFormationSettingsLogoAndGeneratedPlayersAndATakenIdShowsMessage5060AndNoMeansNoPlayers()
         {
             Team shown = SelectTeam(120010);
+            Assert.Equal(3, Field<ComboBox>(F<NewIdCreator>("m_NewIdCreator"), "comboCms").Items.Count);
             int count = FifaEnvironment.Teams.Count;
             AnswerNewId(120011);
             Pick.buttonCreate.PerformClick();
