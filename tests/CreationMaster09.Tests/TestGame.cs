@@ -84,6 +84,10 @@ namespace CreationMaster09.Tests
         // Opens a copy of the game in a shown main window, with messages answered by Messages.
         public static MainForm OpenMain()
         {
+            // The fonts of the windows closed before are finalized while this thread waits:
+            // libgdiplus can free a font twice when the finalizer thread deletes it meanwhile.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             MainForm main = new MainForm(CopyGame());
             Messages = new AnsweringMessages();
             FifaEnvironment.UserMessages = Messages;
