@@ -84,8 +84,9 @@ namespace CreationMaster09.Tests
         // Opens a copy of the game in a shown main window, with messages answered by Messages.
         public static MainForm OpenMain()
         {
-            // The fonts of the windows closed before are finalized while this thread waits:
-            // libgdiplus can free a font twice when the finalizer thread deletes it meanwhile.
+            // What the windows closed before left is finalized while this thread waits (see the
+            // README's test command): libgdiplus can free a font twice when the finalizer thread
+            // deletes it while a window draws.
             GC.Collect();
             GC.WaitForPendingFinalizers();
             MainForm main = new MainForm(CopyGame());
