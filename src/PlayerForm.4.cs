@@ -867,7 +867,7 @@ namespace CreationMaster09
             DialogResult r = cs.ShowDialog();
             if (r == DialogResult.OK)
             {
-                m_CurrentPlayer.m_facialhaircolorcode = cs.SelectedIndex + 1;
+                m_CurrentPlayer.m_facialhaircolorcode = cs.SelectedIndex;
             }
             cs.Dispose();
         }

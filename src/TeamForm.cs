@@ -231,10 +231,13 @@ namespace CreationMaster09
                     // The first 11 players take the formation's playing roles in order. Later
                     // players are spread over the roles using (p * 3) % 11; for example p = 11
                     // gives role 0 and p = 12 gives role 3.
-                    if (p < 11)
+                    // team.m_Formation is only set above when an id from 801 to 899 exists;
+                    // without one the players keep the position they were created with.
+                    if (team.m_Formation == null)
                     {
-                        // This needs a formation, but team.m_Formation is only set above when an
-                        // id from 801 to 899 exists.
+                    }
+                    else if (p < 11)
+                    {
                         player.m_preferredposition1 = team.m_Formation.PlayingRoles[p].Id;
                     }
                     else

@@ -319,6 +319,12 @@ namespace CreationMaster09.Tests
             Assert.NotSame(texture, F<Viewer2D>("viewer2DFaceTexture").Picture);
             F<ComboBox>("domainFacialHair").SelectedIndex = (player.m_facialhairtypecode + 1) % 6;
             Assert.NotSame(portrait, F<Viewer2D>("viewer2DPlayerGui").Picture);
+
+            // The facial hair colour picker keeps the 0-based code it opens on.
+            int colour = player.m_facialhaircolorcode;
+            AnswerDialog<ColorSelector>(d => d.DialogResult = DialogResult.OK);
+            Call(Page, "pictureFacialHairColor_Click", null, EventArgs.Empty);
+            Assert.Equal(colour, player.m_facialhaircolorcode);
         }
 
         [Fact]

@@ -87,6 +87,12 @@ namespace CreationMaster09.Tests
             Assert.Equal(new[] { 5060, 15, 15 }, Messages.Shown);
             Assert.Equal(120015, Current.Id);
             Assert.Empty(Current.m_Roster);
+
+            // Without a formation in 801..899 the players are generated all the same.
+            FifaEnvironment.Formations.Clear();
+            AnswerNewId(120016);
+            Pick.buttonCreate.PerformClick();
+            Assert.Equal(25, Current.m_Roster.Count);
         }
 
         [Fact]
