@@ -231,10 +231,10 @@ namespace CreationMaster09
                     // The first 11 players take the formation's playing roles in order. Later
                     // players are spread over the roles using (p * 3) % 11; for example p = 11
                     // gives role 0 and p = 12 gives role 3.
-                    // team.m_Formation is only set above when an id from 801 to 899 exists;
-                    // without one the players keep the position they were created with.
                     if (team.m_Formation == null)
                     {
+                        // team.m_Formation is only set above when an id from 801 to 899 exists;
+                        // without one the players keep the position they were created with.
                     }
                     else if (p < 11)
                     {
