@@ -50,7 +50,7 @@ namespace CreationMaster09
 			if(m_GenericAppearanceSema && comboSideburns.SelectedIndex >=0)
 			{
             	m_CurrentPlayer.m_sideburnscode = comboSideburns.SelectedIndex;
-            	if(checkShow3D.Checked || checkShowTexures.Checked)
+            	if(checkShow3D.Checked || checkShowTextures.Checked)
             	{
             		// A player with a specific head model does not use the generic textures, so
             		// they are neither regenerated nor redrawn.
@@ -364,7 +364,7 @@ namespace CreationMaster09
 			m_CurrentPlayer.m_adaptability = checkAdaptability.Checked;
 		}
 		
-		private void checkAmbitionn_CheckedChanged(object sender, EventArgs e)
+		private void checkAmbition_CheckedChanged(object sender, EventArgs e)
 		{
 			m_CurrentPlayer.m_ambition = checkAmbition.Checked;
 		}
@@ -518,7 +518,7 @@ namespace CreationMaster09
 				// c_LowHair maps each hair type to its far-hair option, and the matching radio
 				// button is checked. The type value must lie within the bounds of c_LowHair.
 				m_FarHairButtons[GenericHead.c_LowHair[m_CurrentPlayer.m_hairtypecode]].Checked = true;
-				if(checkShow3D.Checked || checkShowTexures.Checked)
+				if(checkShow3D.Checked || checkShowTextures.Checked)
 	            {
 					if(!m_CurrentPlayer.HasSpecificHeadModel)
 	            	{
@@ -541,7 +541,7 @@ namespace CreationMaster09
 				{
 					viewer2DPlayerGui.Picture = m_CurrentPlayer.GetPhoto();
 				}
-				if(checkShow3D.Checked || checkShowTexures.Checked)
+				if(checkShow3D.Checked || checkShowTextures.Checked)
 	            {
 					if(!m_CurrentPlayer.HasSpecificHeadModel)
 	            	{
@@ -562,7 +562,7 @@ namespace CreationMaster09
 				{
 					viewer2DPlayerGui.Picture = m_CurrentPlayer.GetPhoto();
 				}
-				if(checkShow3D.Checked || checkShowTexures.Checked)
+				if(checkShow3D.Checked || checkShowTextures.Checked)
 	            {
 					if(!m_CurrentPlayer.HasSpecificHeadModel)
 	            	{
@@ -643,7 +643,7 @@ namespace CreationMaster09
 			{
 				viewer2DPlayerGui.Picture = m_CurrentPlayer.GetPhoto();
 			}
-			if(checkShow3D.Checked || checkShowTexures.Checked)
+			if(checkShow3D.Checked || checkShowTextures.Checked)
             {
 				if(!m_CurrentPlayer.HasSpecificHeadModel)
             	{
@@ -830,7 +830,7 @@ namespace CreationMaster09
 			if(m_GenericAppearanceSema && comboSkintype.SelectedIndex >= 0)
 			{
 				m_CurrentPlayer.m_skintypecode = comboSkintype.SelectedIndex;
-				if(checkShow3D.Checked || checkShowTexures.Checked)
+				if(checkShow3D.Checked || checkShowTextures.Checked)
 				{
 					if(!m_CurrentPlayer.HasSpecificHeadModel)
             		{
@@ -849,7 +849,7 @@ namespace CreationMaster09
 				m_CurrentPlayer.m_facetonecode = comboSkinColor.SelectedIndex;
 				// The skin tone is kept equal to the face tone.
 				m_CurrentPlayer.m_skintonecode = m_CurrentPlayer.m_facetonecode;
-				if(checkShow3D.Checked || checkShowTexures.Checked)
+				if(checkShow3D.Checked || checkShowTextures.Checked)
 				{
 					if(!m_CurrentPlayer.HasSpecificHeadModel)
             		{
@@ -877,7 +877,7 @@ namespace CreationMaster09
 			if(m_GenericAppearanceSema && comboFacialHairColor.SelectedIndex >=0)
 			{
 				m_CurrentPlayer.m_facialhaircolorcode = comboFacialHairColor.SelectedIndex;
-				if(checkShow3D.Checked || checkShowTexures.Checked)
+				if(checkShow3D.Checked || checkShowTextures.Checked)
 				{
 					if(!m_CurrentPlayer.HasSpecificHeadModel)
             		{

@@ -557,7 +557,7 @@ namespace CreationMaster09 {
 
             // With textures hidden, the pictures are cleared and the viewers are disabled rather
             // than left showing the previous player.
-            if (checkShowTexures.Checked) {
+            if (checkShowTextures.Checked) {
 
                 // Show the Face texture.
                 viewer2DFaceTexture.Picture = m_CurrentPlayer.GetFaceTexture();

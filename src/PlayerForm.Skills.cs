@@ -312,21 +312,21 @@ namespace CreationMaster09
                 // Defender
                 Int32 newvalue = (Int32)numericDefensiveSkills.Value;
                 Int32 oldvalue = m_CurrentPlayer.ComputeMeanAttributes(PlayerFunctions.Defender);
-                Int32 tmprval = newvalue - oldvalue;
+                Int32 difval = newvalue - oldvalue;
 
-                Int32 tmpval = trackHeading.Value + tmprval;
+                Int32 tmpval = trackHeading.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackHeading.Value = tmpval;
 
-                tmpval = trackAggression.Value + tmprval;
+                tmpval = trackAggression.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackAggression.Value = tmpval;
 
-                tmpval = trackTackling.Value + tmprval;
+                tmpval = trackTackling.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackTackling.Value = tmpval;
 
-                tmpval = trackMarking.Value + tmprval;
+                tmpval = trackMarking.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackMarking.Value = tmpval;
                 m_AttributesSema = true;
@@ -346,22 +346,22 @@ namespace CreationMaster09
 
                 Int32 newvalue = (Int32)numericMidfielderSkills.Value;
                 Int32 oldvalue = m_CurrentPlayer.ComputeMeanAttributes(PlayerFunctions.Midfielder);
-                Int32 tmprval = newvalue - oldvalue;
+                Int32 difval = newvalue - oldvalue;
 
                 // Midfielder
-                Int32 tmpval = trackShortPassing.Value + tmprval;
+                Int32 tmpval = trackShortPassing.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackShortPassing.Value = tmpval;
 
-                tmpval = trackLongPassing.Value + tmprval;
+                tmpval = trackLongPassing.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackLongPassing.Value = tmpval;
 
-                tmpval = trackCrossing.Value + tmprval;
+                tmpval = trackCrossing.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackCrossing.Value = tmpval;
 
-                tmpval = trackBallControl.Value + tmprval;
+                tmpval = trackBallControl.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackBallControl.Value = tmpval;
                 m_AttributesSema = true;
@@ -381,26 +381,26 @@ namespace CreationMaster09
 
                 Int32 newvalue = (Int32)numericAttackingSkills.Value;
                 Int32 oldvalue = m_CurrentPlayer.ComputeMeanAttributes(PlayerFunctions.Striker);
-                Int32 tmprval = newvalue - oldvalue;
+                Int32 difval = newvalue - oldvalue;
 
                 // Atacking
-                Int32 tmpval = trackFinishing.Value + tmprval;
+                Int32 tmpval = trackFinishing.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackFinishing.Value = tmpval;
 
-                tmpval = trackShotPower.Value + tmprval;
+                tmpval = trackShotPower.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackShotPower.Value = tmpval;
 
-                tmpval = trackLongShot.Value + tmprval;
+                tmpval = trackLongShot.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackLongShot.Value = tmpval;
 
-                tmpval = trackFreeKick.Value + tmprval;
+                tmpval = trackFreeKick.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackFreeKick.Value = tmpval;
 
-                tmpval = trackDribbling.Value + tmprval;
+                tmpval = trackDribbling.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackDribbling.Value = tmpval;
                 m_AttributesSema = true;
@@ -408,52 +408,52 @@ namespace CreationMaster09
         }
 
         /// <summary>
-        /// Reads numericPhysicalSkills and spreads its change as one delta over the nine ratings
-        /// below, clamped as in the goalkeeper handler.
+        /// Spreads a change of the physical average as one delta over the nine ratings below,
+        /// clamped as in the goalkeeper handler.
         /// </summary>
-        private void numericGenericSkills_ValueChanged(object sender, EventArgs e)
+        private void numericPhysicalSkills_ValueChanged(object sender, EventArgs e)
         {
             if (m_AttributesSema)
             {
                 m_AttributesSema = false;
                 Int32 newvalue = (Int32)numericPhysicalSkills.Value;
                 Int32 oldvalue = m_CurrentPlayer.ComputeMeanAttributes(PlayerFunctions.Physical);
-                Int32 tmprval = newvalue - oldvalue;
+                Int32 difval = newvalue - oldvalue;
 
                 // Physical
-                Int32 tmpval = trackAcceleration.Value + tmprval;
+                Int32 tmpval = trackAcceleration.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackAcceleration.Value = tmpval;
 
-                tmpval = trackSprintSpeed.Value + tmprval;
+                tmpval = trackSprintSpeed.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackSprintSpeed.Value = tmpval;
 
-                tmpval = trackStamina.Value + tmprval;
+                tmpval = trackStamina.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackStamina.Value = tmpval;
 
-                tmpval = trackStrength.Value + tmprval;
+                tmpval = trackStrength.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackStrength.Value = tmpval;
 
-                tmpval = trackReactions.Value + tmprval;
+                tmpval = trackReactions.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackReactions.Value = tmpval;
 
-                tmpval = trackTactical.Value + tmprval;
+                tmpval = trackTactical.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackTactical.Value = tmpval;
 
-                tmpval = trackPotential.Value + tmprval;
+                tmpval = trackPotential.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackPotential.Value = tmpval;
 
-                tmpval = trackPlayerComposure.Value + tmprval;
+                tmpval = trackPlayerComposure.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackPlayerComposure.Value = tmpval;
 
-                tmpval = trackPlayerPositioning.Value + tmprval;
+                tmpval = trackPlayerPositioning.Value + difval;
                 tmpval = tmpval < 1 ? 1 : tmpval > 99 ? 99 : tmpval;
                 trackPlayerPositioning.Value = tmpval;
 

@@ -30,7 +30,7 @@ namespace CreationMaster09
         private DomainUpDown domainSocks;
         private DomainUpDown domainSleeves;
 
-        private Label labelAccesories;
+        private Label labelAccessories;
 
         private PictureBox pictureColorAcc2;
         private PictureBox pictureColorAcc3;
@@ -45,12 +45,12 @@ namespace CreationMaster09
         private ComboBox domainAccessory1;
 
         private Viewer2D viewer2DShoes;
-        private GroupBox groupPlayFirTeam;
+        private GroupBox groupPlayForTeam;
         private ListView listViewPlayingTeams;
         private ComboBox comboNotSignFor;
         private ComboBox comboSignFor;
         private Label labelWouldNotSignFor;
-        private Label labelWouldSignGor;
+        private Label labelWouldSignFor;
         private ComboBox comboClubTeam;
         private Button buttonCallNationalTeam;
         private Button buttonRemoveNationalTeam;
@@ -87,7 +87,7 @@ namespace CreationMaster09
         private DomainUpDown domainPreferredFoot;
         private Label labelLegs;
         private Label labelBody;
-        private Label labelSurame;
+        private Label labelSurname;
         private Label labelPreferredFoot;
         private Label labelWeight;
         /// <summary>
@@ -135,7 +135,7 @@ namespace CreationMaster09
         private Button buttonRandomAverage;
         private Button buttonRandomPoor;
         
-        private GroupBox groupGoalkeperSkills;
+        private GroupBox groupGoalkeeperSkills;
         private Label labelDiving;
         private Label labelPositioning;
         private Label labelReflexes;
@@ -243,7 +243,7 @@ namespace CreationMaster09
 
         private Viewer2D viewer2DPlayerGui;
         private CheckBox checkShow3D;
-        private CheckBox checkShowTexures;
+        private CheckBox checkShowTextures;
         /// <summary>
         /// Public, so it can be reached from outside the form.
         /// </summary>
@@ -268,11 +268,11 @@ namespace CreationMaster09
         private ComboBox comboSkintype;
         private Label labelSkintype;
         private ComboBox comboSkinColor;
-        private Label label1;
+        private Label labelSkinColor;
         private ComboBox comboFacialHairColor;
         private Label labelFacialHairColor;
         private ComboBox comboEyescolor;
-        private Label label2;
+        private Label labelEyesColor;
         private Viewer2D viewer2DHairAlfaTexture;
         private GroupBox groupLowResolution;
         /// <summary>
@@ -433,7 +433,7 @@ namespace CreationMaster09
                     labelPlayerId = NewLabel("Id"), numericPlayerId = NewNumeric(0, 100, numericPlayerId_ValueChanged),
                     buttonGetId = NewButton("Get Id", buttonGetId_Click), buttonRandomizeIdentity = NewButton("Randomize", buttonRandomizeIdentity_Click),
                     labelFirstName = NewLabel("First name"), textFirstName = NewText(textFirstName_TextChanged),
-                    labelSurame = NewLabel("Surname"), textSurname = NewText(textSurname_TextChanged),
+                    labelSurname = NewLabel("Surname"), textSurname = NewText(textSurname_TextChanged),
                     labelJerseyName = NewLabel("Jersey name"), textJerseyName = NewText(textJerseyName_TextChanged),
                     labelCountry = NewLabel("Country"), comboCountry = NewCombo(comboCountry_SelectedIndexChanged),
                     labelBirthdate = NewLabel("Birth date"), dateBirthDate = new DateTimePicker(),
@@ -449,7 +449,7 @@ namespace CreationMaster09
                     labelSleeves = NewLabel("Sleeves"), domainSleeves = NewDomain(domainSleeves_SelectedItemChanged, Numbers(0, 3)),
                     labelSocks = NewLabel("Socks"), domainSocks = NewDomain(domainSocks_SelectedItemChanged, Numbers(0, 3))),
                 groupBoxLook = NewGroup("Accessories and shoes", 3,
-                    labelAccesories = NewLabel("Accessories"), domainAccessory1 = NewCombo(domainAccessory1_SelectedItemChanged, c_Accessories), pictureColorAcc1 = NewSwatch(pictureColorAcc1_Click),
+                    labelAccessories = NewLabel("Accessories"), domainAccessory1 = NewCombo(domainAccessory1_SelectedItemChanged, c_Accessories), pictureColorAcc1 = NewSwatch(pictureColorAcc1_Click),
                     null, domainAccessory2 = NewCombo(domainAccessory2_SelectedItemChanged, c_Accessories), pictureColorAcc2 = NewSwatch(pictureColorAcc2_Click),
                     null, domainAccessory3 = NewCombo(domainAccessory3_SelectedItemChanged, c_Accessories), pictureColorAcc3 = NewSwatch(pictureColorAcc3_Click),
                     null, domainAccessory4 = NewCombo(domainAccessory4_SelectedItemChanged, c_Accessories), pictureColorAcc4 = NewSwatch(pictureColorAcc4_Click),
@@ -457,8 +457,8 @@ namespace CreationMaster09
                     labelShoesType = NewLabel("Shoes brand"), numericShoesBrand = NewNumeric(0, 100, numericShoes_ValueChanged), null,
                     labelShoesColor = NewLabel("Shoes colour"), numericShoesColor = NewNumeric(0, 15, numericShoesColor_ValueChanged), null,
                     labelShoes = NewLabel("Shoes"), viewer2DShoes),
-                groupPlayFirTeam = NewGroup("Teams", 2,
-                    labelWouldSignGor = NewLabel("Would sign for"), comboSignFor = NewCombo(comboSignFor_SelectedIndexChanged),
+                groupPlayForTeam = NewGroup("Teams", 2,
+                    labelWouldSignFor = NewLabel("Would sign for"), comboSignFor = NewCombo(comboSignFor_SelectedIndexChanged),
                     labelWouldNotSignFor = NewLabel("Would not sign for"), comboNotSignFor = NewCombo(comboNotSignFor_SelectedIndexChanged),
                     NewLabel("Playing for"), listViewPlayingTeams,
                     comboClubTeam = NewCombo(null), buttonCallNationalTeam = NewButton("Call", null),
@@ -480,7 +480,7 @@ namespace CreationMaster09
                     buttonRandomAverage = NewButton("Average", buttonRandomAverage_Click), buttonRandomAboveAvg = NewButton("Above average", buttonRandomAboveAvg_Click),
                     buttonRandomGood = NewButton("Good", buttonRandomGood_Click), buttonRandomVeryGood = NewButton("Very good", buttonRandomVeryGood_Click),
                     buttonRandomSuperstar = NewButton("Superstar", buttonRandomSuperstar_Click)),
-                groupGoalkeperSkills = NewGroup("Goalkeeper", 2,
+                groupGoalkeeperSkills = NewGroup("Goalkeeper", 2,
                     NewLabel("Mean"), numericGoalkeeperSkills = NewNumeric(1, 99, numericGoalkeeperSkills_ValueChanged),
                     labelDiving = NewLabel("Diving "), trackDiving = NewTrack(trackDiving_ValueChanged),
                     labelHandling = NewLabel("Handling "), trackHandling = NewTrack(trackHandling_ValueChanged),
@@ -506,7 +506,7 @@ namespace CreationMaster09
                     labelFreeKick = NewLabel("Free-kick "), trackFreeKick = NewTrack(trackFreeKick_ValueChanged),
                     labelDribbling = NewLabel("Dribbling "), trackDribbling = NewTrack(trackDribbling_ValueChanged)),
                 groupGenericAttributes = NewGroup("Physical", 2,
-                    NewLabel("Mean"), numericPhysicalSkills = NewNumeric(1, 99, numericGenericSkills_ValueChanged),
+                    NewLabel("Mean"), numericPhysicalSkills = NewNumeric(1, 99, numericPhysicalSkills_ValueChanged),
                     labelAcceleration = NewLabel("Acceleration "), trackAcceleration = NewTrack(trackAcceleration_ValueChanged),
                     labelSprintSpeed = NewLabel("Sprint-speed "), trackSprintSpeed = NewTrack(trackSprintSpeed_ValueChanged),
                     labelStamina = NewLabel("Stamina "), trackStamina = NewTrack(trackStamina_ValueChanged),
@@ -525,7 +525,7 @@ namespace CreationMaster09
                     checkMediaDarling = NewCheck("Media darling", checkMediaDarling_CheckedChanged),
                     checkAdaptability = NewCheck("Adaptability", checkAdaptability_CheckedChanged),
                     checkFansFavourite = NewCheck("Fans' favourite", checkFansFavourite_CheckedChanged),
-                    checkAmbition = NewCheck("Ambition", checkAmbitionn_CheckedChanged)),
+                    checkAmbition = NewCheck("Ambition", checkAmbition_CheckedChanged)),
                 groupNegativeAttributes = NewGroup("Negative", 1,
                     checkInflexible = NewCheck("Inflexible", checkInflexible_CheckedChanged),
                     checkLowClubIdentification = NewCheck("Low club identification", checkLowClubIdentification_CheckedChanged),
@@ -563,7 +563,7 @@ namespace CreationMaster09
             #region Face page
             flowPanelFace = NewFlow(
                 groupBox3D = NewGroup("3D head", 2,
-                    checkShow3D = NewCheck("Show 3D", null), checkShowTexures = NewCheck("Show textures", null),
+                    checkShow3D = NewCheck("Show 3D", null), checkShowTextures = NewCheck("Show textures", null),
                     label3DPreview = NewLabel("3D preview"), tool3D,
                     null, viewer3D,
                     NewLabel("Portrait"), viewer2DPlayerGui,
@@ -603,15 +603,15 @@ namespace CreationMaster09
                     labelHairColor = NewLabel("Hair colour"), domainHairColor = NewCombo(domainHairColor_SelectedItemChanged, Numbers(0, 8)),
                     labelSideburns = NewLabel("Sideburns"), comboSideburns = NewCombo(comboSideburns_SelectedIndexChanged, Numbers(0, 3)),
                     labelSkintype = NewLabel("Skin type"), comboSkintype = NewCombo(comboSkintype_SelectedIndexChanged, Numbers(0, 3)),
-                    label1 = NewLabel("Skin colour"), comboSkinColor = NewCombo(comboSkinColor_SelectedIndexChanged, Numbers(0, 8)),
+                    labelSkinColor = NewLabel("Skin colour"), comboSkinColor = NewCombo(comboSkinColor_SelectedIndexChanged, Numbers(0, 8)),
                     labelFacialHairColor = NewLabel("Facial hair colour"), comboFacialHairColor = NewCombo(comboFacialHairColor_SelectedIndexChanged, Numbers(0, 8)),
-                    label2 = NewLabel("Eyes colour"), comboEyescolor = NewCombo(comboEyescolor_SelectedIndexChanged, c_EyesColors)));
+                    labelEyesColor = NewLabel("Eyes colour"), comboEyescolor = NewCombo(comboEyescolor_SelectedIndexChanged, c_EyesColors)));
             // A head model combo shows while its set is checked.
             comboCaucasicModels.Visible = comboLatinModels.Visible = comboAfricanModels.Visible = comboAsiaticModels.Visible = false;
             // The views are on from the start, before the handlers are joined.
-            checkShow3D.Checked = checkShowTexures.Checked = true;
+            checkShow3D.Checked = checkShowTextures.Checked = true;
             checkShow3D.CheckedChanged += new EventHandler(checkShow3D_CheckedChanged);
-            checkShowTexures.CheckedChanged += new EventHandler(checkShowTexures_CheckedChanged);
+            checkShowTextures.CheckedChanged += new EventHandler(checkShowTexures_CheckedChanged);
             #endregion
 
             pageInfo = NewPage("Info", flowPanel);
