@@ -787,9 +787,9 @@ namespace CreationMaster09
 			if(m_AttributesSema)
 			{
 				m_AttributesSema = false;
-				// The physical-skills box shows the mean over attribute group 4, so it is
+				// The physical-skills box shows the mean over the physical group, so it is
 				// recomputed whenever positioning, one of its inputs, changes.
-				numericPhysicalSkills.Value = m_CurrentPlayer.ComputeMeanAttributes(4);
+				numericPhysicalSkills.Value = m_CurrentPlayer.ComputeMeanAttributes(PlayerFunctions.Physical);
 				m_AttributesSema = true;
 			}
 		}

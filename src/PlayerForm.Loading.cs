@@ -109,7 +109,7 @@ namespace CreationMaster09 {
         }
 
         // This is the select player callback.
-        FifaLibrary09.Player SelectPlayer(object sender, object obj) {
+        Player SelectPlayer(object sender, object obj) {
             // Cast to a Player object.
             Player player = (Player)obj;
             // The form is repainted before the new player's controls are filled.
@@ -129,8 +129,7 @@ namespace CreationMaster09 {
                 }
                 return null;
             }
-            Player newPlayer = (Player)m_NewIdCreator.NewObject;
-            return newPlayer;
+            return (Player)m_NewIdCreator.NewObject;
         }
 
         // This is the delete player callback.
@@ -156,8 +155,7 @@ namespace CreationMaster09 {
             Player player = (Player)obj;
 
             // Clone the player.
-            Player newPlayer = (Player)FifaEnvironment.Players.CloneId(player);
-            return newPlayer;
+            return (Player)FifaEnvironment.Players.CloneId(player);
         }
 
         // This is the refresh player callback.
@@ -358,8 +356,8 @@ namespace CreationMaster09 {
             dateBirthDate.Value = m_CurrentPlayer.m_birthdate;
 
             // Height and Weight.
-            numericHeight.Value = (decimal)m_CurrentPlayer.m_height;
-            numericWeight.Value = (decimal)m_CurrentPlayer.m_weight;
+            numericHeight.Value = m_CurrentPlayer.m_height;
+            numericWeight.Value = m_CurrentPlayer.m_weight;
 
             // Type of legs / body / sleeves / socks.
             domainLegs.SelectedIndex = m_CurrentPlayer.m_legs;
@@ -531,8 +529,7 @@ namespace CreationMaster09 {
 
             for (int i = 0; i < playingTeams.Count; i++) {
                 Team team = (Team)playingTeams[i];
-                Bitmap bitmap = null;
-                bitmap = team.GetGameLogo();
+                Bitmap bitmap = team.GetGameLogo();
                 if (bitmap != null) {
                     imageListTeamLogos.Images.Add(team.ToString(), bitmap);
                 }

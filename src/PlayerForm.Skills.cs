@@ -67,7 +67,7 @@ namespace CreationMaster09
             trackHandling.Value = m_CurrentPlayer.m_handling;
             trackHeading.Value = m_CurrentPlayer.m_heading;
             trackLongPassing.Value = m_CurrentPlayer.m_longpassing;
-            trackLongShot.Value = m_CurrentPlayer.m_longshotaccuracy; ;
+            trackLongShot.Value = m_CurrentPlayer.m_longshotaccuracy;
             trackMarking.Value = m_CurrentPlayer.m_marking;
             trackPlayerComposure.Value = m_CurrentPlayer.m_playercomposure;
             trackPlayerPositioning.Value = m_CurrentPlayer.m_positioning;
@@ -125,7 +125,7 @@ namespace CreationMaster09
 
         private void RandomizeAttributes(int level)
         {
-            DialogResult result = FifaEnvironment.UserMessages.ShowMessage(CreationMaster09.MessageIds.ChangeOveralls);
+            DialogResult result = FifaEnvironment.UserMessages.ShowMessage(MessageIds.ChangeOveralls);
             // Only No and Cancel abort; any other answer goes ahead.
             if (result == DialogResult.No || result == DialogResult.Cancel)
             {
@@ -530,7 +530,7 @@ namespace CreationMaster09
             if (m_AttributesSema)
             {
                 m_AttributesSema = false;
-                numericDefensiveSkills.Value = (Int32)m_CurrentPlayer.ComputeMeanAttributes(PlayerFunctions.Defender);
+                numericDefensiveSkills.Value = m_CurrentPlayer.ComputeMeanAttributes(PlayerFunctions.Defender);
                 m_AttributesSema = true;
             }
         }
@@ -834,7 +834,7 @@ namespace CreationMaster09
             {
                 // On a taken id, warn and put the box back to the current id. That re-enters this
                 // handler, which returns at the equality check.
-                FifaEnvironment.UserMessages.ShowMessage(CreationMaster09.MessageIds.IdNotUnique);
+                FifaEnvironment.UserMessages.ShowMessage(MessageIds.IdNotUnique);
                 numericPlayerId.Value = m_CurrentPlayer.Id;
             }
         }

@@ -290,9 +290,7 @@ namespace CreationMaster09
         Team CloneTeam(object sender, object obj)
         {
             Team team = (Team)obj;
-            Team newTeam = (Team)FifaEnvironment.Teams.CloneId(team);
-
-            return newTeam;
+            return (Team)FifaEnvironment.Teams.CloneId(team);
         }
 
         public Team RefreshTeam(object sender, object obj)
@@ -320,8 +318,7 @@ namespace CreationMaster09
             // team becomes the current available team.
             if (obj != null && obj.GetType().Name == "Team")
             {
-                Team team = (Team)obj;
-                m_CurrentAvailableTeam = team;
+                m_CurrentAvailableTeam = (Team)obj;
             }
             bool young = pickUpAvailablePlayers.buttonYoungPlayer.Checked;
             InitListViewPlayersAvailable((IdObject)obj, young);
@@ -815,7 +812,7 @@ namespace CreationMaster09
         {
             numericTeamId.Value = m_CurrentTeam.Id;
             
-            viewer2DGameLogo.Picture = (Image)m_CurrentTeam.GetGameLogo();
+            viewer2DGameLogo.Picture = m_CurrentTeam.GetGameLogo();
 
             numericFoundationYear.Value = m_CurrentTeam.m_foundationyear;
 
@@ -877,10 +874,10 @@ namespace CreationMaster09
         {
             Refresh();
 
-            viewer2DGuiBanner.Picture = (Image)m_CurrentTeam.GetGuiBanner();
+            viewer2DGuiBanner.Picture = m_CurrentTeam.GetGuiBanner();
             previewerLeagueBanner.Show(viewer2DGuiBanner.Picture, 0, 20, 257, 34);
 
-            viewer2DGuiLogo.Picture = (Image)m_CurrentTeam.GetGuiLogo();
+            viewer2DGuiLogo.Picture = m_CurrentTeam.GetGuiLogo();
         }
 
         public void LoadBallPage()
@@ -997,8 +994,8 @@ namespace CreationMaster09
             pictureNameColor.BackColor = ((IdColor)FifaEnvironment.Colors[kit.m_namecolor - 1]).Color;
 
             Cursor.Current = Cursors.WaitCursor;
-            viewer2DKitTexture.Picture = (Image)m_CurrentKit.GetKitTexture();
-            viewer2DMiniKit.Picture = (Image)m_CurrentKit.GetMiniKit();
+            viewer2DKitTexture.Picture = m_CurrentKit.GetKitTexture();
+            viewer2DMiniKit.Picture = m_CurrentKit.GetMiniKit();
             viewer2DJerseyNumbers.Picture = JerseyFont.GetJerseyFont(kit.m_jerseynumbercolorid);
             viewer2DShortsNumbers.Picture = ShortsFont.GetShortsFont(kit.m_shortsnumbercolorid);
 
@@ -1084,7 +1081,7 @@ namespace CreationMaster09
             }
             else
             {
-                FifaEnvironment.UserMessages.ShowMessage(1015);
+                FifaEnvironment.UserMessages.ShowMessage(MessageIds.IdNotUnique);
                 numericTeamId.Value = m_CurrentTeam.Id;
             }
         }
@@ -1095,7 +1092,7 @@ namespace CreationMaster09
             // GetNewId returns -1 when no free team id is left.
             if (newid == -1)
             {
-                FifaEnvironment.UserMessages.ShowMessage(5050);
+                FifaEnvironment.UserMessages.ShowMessage(MessageIds.FreeIdNotFound);
                 return;
             }
             numericTeamId.Value = newid;
